@@ -74,6 +74,21 @@ public class DeathTests
 	}
 
 	[Fact]
+	public void BladeDeathJumpsAndLands()
+	{
+		Scene scene = Play.Start();
+		Transform player = scene.player.transform;
+		Play.Touch(scene, Play.Tagged("BladeTrap"));
+		Assert.True(scene.player.animation.IsPlaying("run"));
+		float top = player.position.y;
+		for (int frame = 0; frame < 45; frame++, Engine.Step(Play.Frame))
+			top = System.Math.Max(top, player.position.y);
+		Assert.True(top > 2);
+		Assert.Equal(1, player.position.y);
+		Assert.False(scene.player.animation.IsPlaying("run"));
+	}
+
+	[Fact]
 	public void TimeOutStopsTheMusicAndLosesUnlessADeathRuns()
 	{
 		Scene scene = Play.Start(0, s =>

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -72,6 +74,24 @@ public class PlayerTests
 		Engine.Step(Play.Frame);
 		Assert.True(groups[2, 2].active && groups[1, 1].active);
 		Assert.False(groups[(3 * room + 1) / 12, 0].active);
+	}
+
+	[Fact]
+	public void MapPieceOrderIsAShuffleThatCanMoveTheLastZone()
+	{
+		Scene scene = Play.Start();
+		int pieces = GlobalVariable.mapPartNumberOfPieces;
+		FieldInfo mix = typeof(ColliderChecker).GetField("miniMapIndexPartMix", BindingFlags.Instance | BindingFlags.NonPublic);
+		bool lastMoved = false;
+		for (int seed = 1; seed <= 5; seed++)
+		{
+			Random.seed = seed;
+			scene.player.SendMessage("Start");
+			int[] order = (int[])mix.GetValue(scene.colliderChecker);
+			Assert.Equal(Enumerable.Range(0, pieces), order.OrderBy(zone => zone));
+			lastMoved |= order[pieces - 1] != pieces - 1;
+		}
+		Assert.True(lastMoved);
 	}
 
 	[Fact]

@@ -123,10 +123,10 @@ public class ColliderChecker : MonoBehaviour
 								miniMapIndexPartMix [i] = i;
 						}
 						for (int je=0; je<GlobalVariable.mapPartNumberOfPieces*4; je++) {
-								// Random.Range with ints excludes the upper bound, so the last
-								// index is never picked by a swap.
-								int pos1 = Random.Range (0, GlobalVariable.mapPartNumberOfPieces - 1);
-								int pos2 = Random.Range (0, GlobalVariable.mapPartNumberOfPieces - 1);
+								// Random.Range with ints excludes the upper bound, so every
+								// index can be picked by a swap.
+								int pos1 = Random.Range (0, GlobalVariable.mapPartNumberOfPieces);
+								int pos2 = Random.Range (0, GlobalVariable.mapPartNumberOfPieces);
 								int t = miniMapIndexPartMix [pos1];
 								miniMapIndexPartMix [pos1] = miniMapIndexPartMix [pos2];
 								miniMapIndexPartMix [pos2] = t;
@@ -340,13 +340,18 @@ public class ColliderChecker : MonoBehaviour
 								StopDeadEffectAfter=bladeDeathDuration;
 								reduceTime ();
 								deadType=DeadType.BladeTrap;
-								// fallingVel is left as it was, so the blade jump starts with
-								// whatever velocity remains.
+								// The blade jump starts at bladeJumpVelocity; Update stops the
+								// animation when he lands.
 								fallingPos=0;
-								enableAnimationMove=true;
+								fallingVel=bladeJumpVelocity;
+								this.animation.Play(bladeAnimation);
+								foreach (AnimationState s in this.animation) {
+										s.speed=bladeAnimationVelocity;
+								}
+								enableAnimationMove=false;
 						}
-						// Door death keeps its sped-up run animation; all other deaths stop the
-						// animation.
+						// Door and blade deaths keep their sped-up animation; all other deaths
+						// stop the animation.
 						blockMoviments (enableAnimationMove);	
 						status = GameStatus.ManagingDeadAnimation;
 						TimeAtStateChange = Time.time;
