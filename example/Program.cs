@@ -66,17 +66,11 @@ public static class Program
 				line.Append(x == playerX && y == playerY ? '@' : "#T."[Math.Min((int)trapState[x, y], 2)]);
 			Console.WriteLine(line);
 		}
-		Texture2D miniMap = scene.colliderChecker.miniMapTexture;
-		int shown = 0;
-		for (int x = 0; x < miniMap.width; x++)
-			for (int y = 0; y < miniMap.height; y++)
-				if (miniMap.GetPixel(x, y).a > 0)
-					shown++;
 		int active = 0;
 		foreach (GameObject group in scene.levelCreateScript.mazeGroups)
 			if (group.active)
 				active++;
 		Console.WriteLine("player at " + position + ", status " + scene.colliderChecker.status + ", map pieces " + scene.gameGUI.mapFounds
-			+ ", minimap pixels shown " + shown + ", active maze groups " + active);
+			+ ", minimap pixels shown " + scene.MiniMapPixelsShown() + ", active maze groups " + active);
 	}
 }

@@ -84,6 +84,17 @@ public class Scene
 		return scene;
 	}
 
+	public int MiniMapPixelsShown()
+	{
+		Texture2D miniMap = colliderChecker.miniMapTexture;
+		int shown = 0;
+		for (int x = 0; x < miniMap.width; x++)
+			for (int y = 0; y < miniMap.height; y++)
+				if (miniMap.GetPixel(x, y).a > 0)
+					shown++;
+		return shown;
+	}
+
 	// A touch at that side of the D-pad, in screen pixels.
 	public static Touch DPadTouch(float x, float y)
 	{

@@ -38,15 +38,6 @@ public class PlayerTests
 		Assert.False(scene.player.animation.IsPlaying("run"));
 	}
 
-	static int Shown(Texture2D texture)
-	{
-		int shown = 0;
-		for (int x = 0; x < texture.width; x++)
-			for (int y = 0; y < texture.height; y++)
-				shown += texture.GetPixel(x, y).a > 0 ? 1 : 0;
-		return shown;
-	}
-
 	[Fact]
 	public void WalkingAndMapPiecesFillTheMinimapAndOcclusionFollowsTheCamera()
 	{
@@ -60,12 +51,12 @@ public class PlayerTests
 		Engine.Step(Play.Frame);
 		Assert.Equal(0.6f, miniMap.GetPixel(3 * room + 1, 4).a);
 
-		int shown = Shown(miniMap);
+		int shown = scene.MiniMapPixelsShown();
 		GameObject piece = Play.Tagged("map");
 		piece.AddComponent<Animation>();
 		Play.Touch(scene, piece);
 		Assert.Equal(1, scene.gameGUI.mapFounds);
-		Assert.True(Shown(miniMap) > shown);
+		Assert.True(scene.MiniMapPixelsShown() > shown);
 		Assert.True(piece.animation.IsPlaying("MapCapture"));
 
 		GameObject[,] groups = scene.levelCreateScript.mazeGroups;
