@@ -17,7 +17,7 @@ public static class Program
 		Scene scene = Scene.Build();
 		Engine.Step(FrameTime);
 		if (args.Length == 0)
-			Run(Vector2.zero, 3);
+			Run(scene, Vector2.zero, 3);
 		for (int i = 0; i < args.Length; i += 2)
 		{
 			float seconds;
@@ -32,7 +32,7 @@ public static class Program
 			}
 			if (!float.TryParse(args[i + 1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
 				return Usage();
-			Run(direction, seconds);
+			Run(scene, direction, seconds);
 		}
 		Input.touches = new Touch[0];
 		Engine.Step(FrameTime);
@@ -46,9 +46,9 @@ public static class Program
 		return 1;
 	}
 
-	static void Run(Vector2 direction, float seconds)
+	static void Run(Scene scene, Vector2 direction, float seconds)
 	{
-		Input.touches = direction.x == 0 && direction.y == 0 ? new Touch[0] : new[] { Scene.DPadTouch(direction.x * 0.8f, direction.y * 0.8f) };
+		Input.touches = direction.x == 0 && direction.y == 0 ? new Touch[0] : new[] { scene.DPadTouch(direction.x * 0.8f, direction.y * 0.8f) };
 		for (int frame = 0; frame < seconds * 30; frame++)
 			Engine.Step(FrameTime);
 	}

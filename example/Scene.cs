@@ -96,10 +96,11 @@ public class Scene
 	}
 
 	// A touch at that side of the D-pad, in screen pixels.
-	public static Touch DPadTouch(float x, float y)
+	public Touch DPadTouch(float x, float y)
 	{
+		Vector3 centre = dPadJoystick.transform.position, size = dPadJoystick.transform.localScale;
 		Touch touch = new Touch();
-		touch.position = new Vector2((0.15f + 0.15f * x) * Screen.width, (0.25f + 0.25f * y) * Screen.height);
+		touch.position = new Vector2((centre.x + size.x / 2 * x) * Screen.width, (centre.y + size.y / 2 * y) * Screen.height);
 		return touch;
 	}
 }

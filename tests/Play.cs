@@ -25,9 +25,9 @@ static class Play
 			Engine.Step(Frame);
 	}
 
-	public static void Hold(float x, float y)
+	public static void Hold(Scene scene, float x, float y)
 	{
-		Input.touches = new[] { Scene.DPadTouch(x, y) };
+		Input.touches = new[] { scene.DPadTouch(x, y) };
 	}
 
 	// The engine delivers a collision as OnTriggerEnter on the player.

@@ -11,21 +11,21 @@ public class PlayerTests
 		Scene scene = Play.Start();
 		DPadJoystick pad = scene.dPadJoystick;
 		GameObject light = pad.transform.GetChild(0).gameObject;
-		Play.Hold(0.8f, 0.8f);
+		Play.Hold(scene, 0.8f, 0.8f);
 		Engine.Step(Play.Frame);
 		Assert.Equal(new Vector2(1, 1), pad.actualMoviment);
 		Assert.True(light.active);
 		Assert.Equal(new Vector3(0.3f, 0.3f, -1), light.transform.localPosition);
 		foreach (Vector2 outside in new[] { new Vector2(0.1f, -0.1f), new Vector2(3, 0) })
 		{
-			Play.Hold(outside.x, outside.y);
+			Play.Hold(scene, outside.x, outside.y);
 			Engine.Step(Play.Frame);
 			Assert.Equal(Vector2.zero, pad.actualMoviment);
 			Assert.False(light.active);
 		}
 
 		Vector3 start = scene.player.transform.position;
-		Play.Hold(0, 0.8f);
+		Play.Hold(scene, 0, 0.8f);
 		Play.Run(0.5f);
 		Vector3 moved = scene.player.transform.position;
 		Assert.True(moved.z > start.z + 1);
@@ -91,7 +91,7 @@ public class PlayerTests
 		Scene scene = Play.Start();
 		scene.player.SendMessage("step1_Event");
 		Assert.False(scene.player.audio.isPlaying);
-		Play.Hold(0, 0.8f);
+		Play.Hold(scene, 0, 0.8f);
 		Play.Run(0.1f);
 		scene.player.SendMessage("step1_Event");
 		Assert.True(scene.player.audio.isPlaying);
