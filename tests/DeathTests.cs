@@ -88,13 +88,15 @@ public class DeathTests
 		Assert.False(scene.player.animation.IsPlaying("run"));
 	}
 
-	[Fact]
-	public void TimeOutStopsTheMusicAndLosesUnlessADeathRuns()
+	[Theory]
+	[InlineData(ColliderChecker.FadeMode.Fade)]
+	[InlineData(ColliderChecker.FadeMode.Scroll)]
+	public void TimeOutStopsTheMusicAndLosesUnlessADeathRuns(ColliderChecker.FadeMode fadeMode)
 	{
 		Scene scene = Play.Start(0, s =>
 		{
 			s.gameGUI.levelTime = 1;
-			s.colliderChecker.fadeMode = ColliderChecker.FadeMode.Fade;
+			s.colliderChecker.fadeMode = fadeMode;
 		});
 		Assert.True(scene.music.audio.isPlaying);
 		Play.Run(1.1f);

@@ -661,8 +661,18 @@ public class ColliderChecker : MonoBehaviour
 		{
 			// One pass of ReloadGameTime moves the grid from above the screen to two screen-widths
 			// below; the player respawns once it covers the screen.
+			if(fadeSubStatus==FadeStatus.waitingLevelLoad)
+				return;
 			ScrollDownPosition = Mathf.Lerp (-Screen.width, Screen.height +Screen.width*2, (Time.time - TimeAtStateChange) / ReloadGameTime);
 			if (ScrollDownPosition >= Screen.height) {
+					// Time-out leaves for the lose scene instead of respawning.
+					if(deadType==DeadType.TimeOut)
+					{
+						ScrollDownPosition=Screen.height;
+						CameraFade.GetInstance().FadeOut("LoseScene");
+						fadeSubStatus=FadeStatus.waitingLevelLoad;
+						return;
+					}
 					resetPlaying ();
 			}
 			if (ScrollDownPosition >= Screen.height + Screen.width * 2) {
