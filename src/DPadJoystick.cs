@@ -20,14 +20,10 @@ public class DPadJoystick : MonoBehaviour
 
 	public Vector2 actualMoviment;
 
-	public DPadJoystick()
-	{
-	}
-
 	public virtual void Start()
 	{
-		width = guiTexture.transform.localScale.x * (float) Screen.width;
-		height = guiTexture.transform.localScale.y * (float) Screen.height;
+		width = guiTexture.transform.localScale.x * Screen.width;
+		height = guiTexture.transform.localScale.y * Screen.height;
 		center = new Vector2(width / 2f, height / 2f);
 		// This is a dead zone of a sixth of the pad per side: a 300-pixel-wide pad gives 50, and
 		// smaller offsets leave the axis at zero.
@@ -43,39 +39,35 @@ public class DPadJoystick : MonoBehaviour
 		actualMoviment = Vector2.zero;
 		if (Input.touchCount > 0)
 		{
-			Touch[] touches = Input.touches;
-			for (int i = 0; i < touches.Length; i++)
+			foreach (Touch touch in Input.touches)
 			{
-				Touch touch = touches[i];
 				if (!guiTexture.HitTest(touch.position))
 				{
 					continue;
 				}
-				Vector2 vector = touch.position - center;
+				Vector2 offset = touch.position - center;
 				// Each axis is set on its own, so diagonals come out. A later touch overwrites an
 				// earlier one on the same axis.
-				if (vector.y < -thresholdH)
+				if (offset.y < -thresholdH)
 				{
 					actualMoviment.y = -1f;
 				}
-				if (vector.y > thresholdH)
+				if (offset.y > thresholdH)
 				{
 					actualMoviment.y = 1f;
 				}
-				if (vector.x < -thresholdW)
+				if (offset.x < -thresholdW)
 				{
 					actualMoviment.x = -1f;
 				}
-				if (vector.x > thresholdW)
+				if (offset.x > thresholdW)
 				{
 					actualMoviment.x = 1f;
 				}
 			}
 			if (actualMoviment.x != 0f || actualMoviment.y != 0f)
 			{
-				GameObject gameObject = lightElement;
-				Vector3 vector3 = new Vector3(LightMoviment.x * actualMoviment.x, LightMoviment.y * actualMoviment.y, -1f);
-				gameObject.transform.localPosition = vector3;
+				lightElement.transform.localPosition = new Vector3(LightMoviment.x * actualMoviment.x, LightMoviment.y * actualMoviment.y, -1f);
 				lightElement.active = true;
 			}
 			else
@@ -87,9 +79,5 @@ public class DPadJoystick : MonoBehaviour
 		{
 			lightElement.active = false;
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }
