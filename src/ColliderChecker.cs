@@ -166,19 +166,19 @@ public class ColliderChecker : MonoBehaviour
 						// Minimap area split into mapPartNumberOfPiecesForLathe zones per side;
 						// zone index runs row by row.
 						int zoneSize = miniMapsize - 7;
-						float miniMapPartsize = (float)zoneSize / (float)GlobalVariable.mapPartNumberOfPiecesForLathe;
+						float miniMapPartsize = (float)zoneSize / GlobalVariable.mapPartNumberOfPiecesForLathe;
 						int posy = mapZoneIndex / GlobalVariable.mapPartNumberOfPiecesForLathe;
 						int posx = mapZoneIndex % GlobalVariable.mapPartNumberOfPiecesForLathe;
 						int mapx = (int)(posx * miniMapPartsize + miniMapPartsize * 0.5f);
 						int mapy = (int)(posy * miniMapPartsize + miniMapPartsize * 0.5f);
-						float debugFactor=0.7f;
+						float revealSpan=0.7f;
 						// Reveal square spans 0.7 of a zone each side of its centre, so
 						// neighbouring zones overlap; the +1 matches the one-pixel border used by
 						// updateMiniMap.
-						int i1x = (int)(mapx - miniMapPartsize * debugFactor + 1);
-						int i2x = (int)(mapx + miniMapPartsize * debugFactor + 1);
-						int i1y = (int)(mapy - miniMapPartsize * debugFactor + 1);
-						int i2y = (int)(mapy + miniMapPartsize * debugFactor + 1);
+						int i1x = (int)(mapx - miniMapPartsize * revealSpan + 1);
+						int i2x = (int)(mapx + miniMapPartsize * revealSpan + 1);
+						int i1y = (int)(mapy - miniMapPartsize * revealSpan + 1);
+						int i2y = (int)(mapy + miniMapPartsize * revealSpan + 1);
 						if (i1x < 1) {
 								i1x = 1;
 						}
@@ -197,17 +197,17 @@ public class ColliderChecker : MonoBehaviour
 										// trap state are left untouched.
 										if (levelCreateScript.trapState [i - 1, j - 1] == 0) {
 												
-												float b = 0.59f + (Random.Range (-10, 10)) / 150f;
-												float c = 0.39f + (Random.Range (-10, 10)) / 150f;
-												float d = 0.2f + (Random.Range (-10, 10)) / 150f;
+												float r = 0.59f + (Random.Range (-10, 10)) / 150f;
+												float g = 0.39f + (Random.Range (-10, 10)) / 150f;
+												float b = 0.2f + (Random.Range (-10, 10)) / 150f;
 												// Alpha fades from 0.5 at the zone centre to 0.4 at
 												// the square's corner, by Manhattan distance.
-												float alpha = 0.5f - (Mathf.Abs (i - mapx) + Mathf.Abs (j - mapy)) / ((float)miniMapPartsize * debugFactor * 2) * 0.2f;
+												float alpha = 0.5f - (Mathf.Abs (i - mapx) + Mathf.Abs (j - mapy)) / (miniMapPartsize * revealSpan * 2) * 0.2f;
 												float alpharef = miniMapTexture.GetPixel (i, j).a;
 												// Only brightens a pixel, so overlapping reveals and
 												// earlier walked-over cells (0.6) are never dimmed.
 												if (alpha > alpharef) {
-														miniMapTexture.SetPixel (i, j, new Color (b, c, d, alpha));
+														miniMapTexture.SetPixel (i, j, new Color (r, g, b, alpha));
 												}
 										}
 								}
@@ -299,7 +299,7 @@ public class ColliderChecker : MonoBehaviour
 								reduceTime ();
 								HeadPlayerMesh.renderer.material.mainTexture = FlamePlayerTexture;
 								BodyPlayerMesh.renderer.material.mainTexture = FlamePlayerTexture;
-								((Transform)HeadPlayerMesh.transform.GetChild (0)).transform.animation.Play ("FlameEffect");
+								HeadPlayerMesh.transform.GetChild (0).animation.Play ("FlameEffect");
 								deadType=DeadType.FlameTrap;
 						}else if (other.tag.Equals ("Finish")) {
 							// Target lies two units past the exit along +Z at the player's height;
@@ -427,12 +427,12 @@ public class ColliderChecker : MonoBehaviour
 						// by the one-pixel border.
 						for (int i=bx*3; i<bx*3+3; i++) {
 								for (int j=by*3; j<by*3+3; j++) {
-										float b = 0.79f + (Random.Range (-10, 10)) / 150f;
-										float c = 0.39f + (Random.Range (-10, 10)) / 150f;
-										float d = 0.2f + (Random.Range (-10, 10)) / 150f;
+										float r = 0.79f + (Random.Range (-10, 10)) / 150f;
+										float g = 0.39f + (Random.Range (-10, 10)) / 150f;
+										float b = 0.2f + (Random.Range (-10, 10)) / 150f;
 										if(levelCreateScript.trapState[i,j]==0)
 										{
-											miniMapTexture.SetPixel (i + 1, j + 1, new Color (b, c, d, 0.6f));
+											miniMapTexture.SetPixel (i + 1, j + 1, new Color (r, g, b, 0.6f));
 										}
 								}
 						}
@@ -577,12 +577,12 @@ public class ColliderChecker : MonoBehaviour
 								// Only cells not marked Unused become the respawn point; positions
 								// off the grid also count as valid.
 								if (currentMazePosXend != lastValidPositionX || currentMazePosYend != lastValidPositionY) {
-										bool flagg = true;
+										bool validCell = true;
 										int lengthY = levelCreateScript.trapState.GetLength (1);
 										if (currentMazePosXend >= 0 && currentMazePosYend >= 0 && currentMazePosYend < lengthY) {
-												flagg = (int)levelCreateScript.trapState [currentMazePosXend, currentMazePosYend] != (int)MazeTrapState.Unused;
+												validCell = levelCreateScript.trapState [currentMazePosXend, currentMazePosYend] != (int)MazeTrapState.Unused;
 										}
-										if (flagg) {
+										if (validCell) {
 												lastValidPositionX = currentMazePosXend;
 												lastValidPositionY = currentMazePosYend;
 										}
@@ -684,8 +684,7 @@ public class ColliderChecker : MonoBehaviour
 		public float MinimumSpeedFotStepSound=1;
 		void step1_Event()
 		{
-				float speedCache=controller.GetSpeed();
-				if(speedCache>MinimumSpeedFotStepSound)
+				if(controller.GetSpeed()>MinimumSpeedFotStepSound)
 				{
 						this.audio.clip=AudioStep1;
 						this.audio.Play();
@@ -695,8 +694,7 @@ public class ColliderChecker : MonoBehaviour
 	
 		void step2_Event()
 		{
-				float speedCache=controller.GetSpeed();
-				if(speedCache>MinimumSpeedFotStepSound)
+				if(controller.GetSpeed()>MinimumSpeedFotStepSound)
 				{
 						this.audio.clip=AudioStep2;
 						this.audio.Play();
