@@ -124,7 +124,7 @@ public class LevelCreateScript : MonoBehaviour
 						}
 
 					} else if (trap.transform.childCount > 0){
-						GameObject child = (GameObject) trap.transform.GetChild(0).gameObject;
+						GameObject child = trap.transform.GetChild(0).gameObject;
 						if(child.animation != null){
 							foreach(AnimationState f in child.animation){
 								f.speed = Random.Range(0.98f, 1.02f);

@@ -108,7 +108,7 @@ public class MazeJavaGenerator
 		set(x,y);
 
 		// The start lies one row below room row 0, where the entrance opening is.
-		startPosition = new Vector2((float)start, -1);
+		startPosition = new Vector2(start, -1);
 		
 
 		do {
@@ -163,7 +163,7 @@ public class MazeJavaGenerator
 		x = rnd(mazeWidth);
 		set(x*2+1,mazeDataHeight-2);
 
-		endPosition = new Vector2((float)x, (float)mazeHeight);
+		endPosition = new Vector2(x, mazeHeight);
 
 	}
 
